@@ -146,10 +146,10 @@ namespace Bradavex.Welrodor.Nlp.Spellcheck.NHunspellWrapper
 
             var directory = GetAttributeValue(attributes, "directory");
 
-            // A missing directory attribute gives null, which counts as not rooted, so
-            // Path.Combine then yields the config file's own folder.
+            // A missing directory attribute gives null, which counts as not rooted and is combined
+            // as an empty string, so Path.Combine then yields the config file's own folder.
             if (!Path.IsPathRooted(directory))
-                directory = Path.Combine(Path.GetDirectoryName(configFile), directory);
+                directory = Path.Combine(Path.GetDirectoryName(configFile), directory ?? "");
 
             if (attributes != null)
             {
