@@ -88,10 +88,6 @@ namespace Bradavex.Welrodor.Nlp.Spellcheck.NHunspellWrapper
             return _languages.Contains(languageCode);
         }
 
-        /// <summary>
-        /// Processors is not copied, so the engine gets the NHunspell default whatever the file
-        /// says.
-        /// </summary>
         private static NHunspell.LanguageConfig MapLanguageConfig(LanguageConfig languageConfig)
         {
             return new NHunspell.LanguageConfig
@@ -103,6 +99,7 @@ namespace Bradavex.Welrodor.Nlp.Spellcheck.NHunspellWrapper
                 LanguageCode = languageConfig.LanguageCode,
                 MyThesDatFile = languageConfig.MyThesDatFile,
                 MyThesIdxFile = languageConfig.MyThesIdxFile,
+                Processors = languageConfig.Processors,
             };
         }
 

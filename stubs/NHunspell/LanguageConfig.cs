@@ -3,7 +3,8 @@ namespace NHunspell
 {
     /// <summary>
     /// The files of one language as the engine takes them. Only the .aff and .dic files are read;
-    /// the key, hyphenation and thesaurus paths are held and nothing reads them.
+    /// the key, hyphenation and thesaurus paths and the processors count are held and nothing reads
+    /// them.
     /// </summary>
     public class LanguageConfig
     {
@@ -14,5 +15,6 @@ namespace NHunspell
         public string LanguageCode { get; set; }
         public string MyThesDatFile { get; set; }
         public string MyThesIdxFile { get; set; }
+        public int Processors { get; set; }
     }
 }
