@@ -91,8 +91,8 @@ namespace Bradavex.Welrodor.Nlp.Spellcheck.NHunspellWrapper
                 {
                     // A language element without a languageCode attribute throws here, because the
                     // indexer returns null.
-                    var sparkCheckLanguage = new LanguageConfig(configFile, langNode.Attributes["languageCode"].Value);
-                    configList.Add(sparkCheckLanguage);
+                    var spellCheckLanguage = new LanguageConfig(configFile, langNode.Attributes["languageCode"].Value);
+                    configList.Add(spellCheckLanguage);
                 }
             }
 
