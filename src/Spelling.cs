@@ -115,8 +115,7 @@ namespace Bradavex.Welrodor.Nlp.Spellcheck.NHunspellWrapper
             // tell a misspelling from a language that isn't loaded.
             if (!CanCheckLanguage(languageCode))
                 return false;
-            var spell = _spellEngine[languageCode].Spell(word);
-            return spell;
+            return _spellEngine[languageCode].Spell(word);
         }
 
         /// <summary>
